@@ -60,7 +60,7 @@ namespace UnityEngine
 
         public void SendMessage(string methodName)
         {
-            foreach (Component component in components.ToList())
+            foreach (Component component in components)
             {
                 Call(component, methodName);
             }
