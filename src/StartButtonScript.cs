@@ -334,6 +334,7 @@ public class StartButtonScript: MonoBehaviour
         // value that was just randomized.
         GameObject.Find("OverMind").GetComponent<Startup>().ModSave();
         System.Diagnostics.Process newLaunch = System.Diagnostics.Process.Start("OwarFull.exe", arguments);
+        newLaunch?.Dispose();
 
         // The button is restored to its normal sprite after launch, since OnMouseDown left it
         // showing the pressed one.
