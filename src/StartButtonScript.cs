@@ -9,8 +9,7 @@ public class StartButtonScript: MonoBehaviour
     {
         // The launcher needs a scene object named "OverMind" that has an OverMind component.
         // Without it, this lookup fails and every handler below breaks.
-        GameObject DATA = GameObject.Find("OverMind");
-        overMindScript = DATA.GetComponent<OverMind>();
+        overMindScript = GameObject.Find("OverMind").GetComponent<OverMind>();
     }
 
     void OnGUI()
