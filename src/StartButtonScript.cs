@@ -188,7 +188,7 @@ public class StartButtonScript: MonoBehaviour
             // the game loads from. Widths below 1280 delete those overrides instead of copying.
             if(overMindScript.ResWidth < 1280)
             {
-                for (int i = 0; i < 3; i++)
+                for (int i = 0; i < textureFolders.Length; i++)
                 {
                     File.Delete("mods/Throwback/Interface/" + textureFolders[i] + "/1024/GameScreen/1024FacePanel.tga");
                     File.Delete("mods/Throwback/Interface/" + textureFolders[i] + "/1024/GameScreen/FacePanel.tga");
@@ -198,7 +198,7 @@ public class StartButtonScript: MonoBehaviour
             }
             else if(overMindScript.ResWidth < 1360)
             {
-                for (int i = 0; i < 3; i++)
+                for (int i = 0; i < textureFolders.Length; i++)
                 {                                          
                   File.Copy("mods/Throwback/Interface/" + textureFolders[i] + "/1280/Panel1.tga", "mods/Throwback/Interface/" + textureFolders[i] + "/1024/GameScreen/Panel1.tga", true);
                   File.Copy("mods/Throwback/Interface/" + textureFolders[i] + "/1280/toolbar.tga", "mods/Throwback/Interface/" + textureFolders[i] + "/1024/GameScreen/toolbar.tga", true);                                    
@@ -208,7 +208,7 @@ public class StartButtonScript: MonoBehaviour
             }
             else if (overMindScript.ResWidth < 1366)
             {
-                for (int i = 0; i < 3; i++)
+                for (int i = 0; i < textureFolders.Length; i++)
                 {
                     File.Copy("mods/Throwback/Interface/" + textureFolders[i] + "/1360/Panel1.tga", "mods/Throwback/Interface/" + textureFolders[i] + "/1024/GameScreen/Panel1.tga", true);
                     File.Copy("mods/Throwback/Interface/" + textureFolders[i] + "/1360/toolbar.tga", "mods/Throwback/Interface/" + textureFolders[i] + "/1024/GameScreen/toolbar.tga", true);
@@ -218,7 +218,7 @@ public class StartButtonScript: MonoBehaviour
             }
             else if (overMindScript.ResWidth < 1440)
             {
-                for (int i = 0; i < 3; i++)
+                for (int i = 0; i < textureFolders.Length; i++)
                 {
                     File.Copy("mods/Throwback/Interface/" + textureFolders[i] + "/1366/Panel1.tga", "mods/Throwback/Interface/" + textureFolders[i] + "/1024/GameScreen/Panel1.tga", true);
                     File.Copy("mods/Throwback/Interface/" + textureFolders[i] + "/1366/toolbar.tga", "mods/Throwback/Interface/" + textureFolders[i] + "/1024/GameScreen/toolbar.tga", true);
@@ -228,7 +228,7 @@ public class StartButtonScript: MonoBehaviour
             }
             else if (overMindScript.ResWidth < 1600)
             {
-                for (int i = 0; i < 3; i++)
+                for (int i = 0; i < textureFolders.Length; i++)
                 {
                     File.Copy("mods/Throwback/Interface/" + textureFolders[i] + "/1440/Panel1.tga", "mods/Throwback/Interface/" + textureFolders[i] + "/1024/GameScreen/Panel1.tga", true);
                     File.Copy("mods/Throwback/Interface/" + textureFolders[i] + "/1440/toolbar.tga", "mods/Throwback/Interface/" + textureFolders[i] + "/1024/GameScreen/toolbar.tga", true);
@@ -238,7 +238,7 @@ public class StartButtonScript: MonoBehaviour
             }
             else if (overMindScript.ResWidth < 1680)
             {
-                for (int i = 0; i < 3; i++)
+                for (int i = 0; i < textureFolders.Length; i++)
                 {
                     File.Copy("mods/Throwback/Interface/" + textureFolders[i] + "/1600/Panel1.tga", "mods/Throwback/Interface/" + textureFolders[i] + "/1024/GameScreen/Panel1.tga", true);
                     File.Copy("mods/Throwback/Interface/" + textureFolders[i] + "/1600/toolbar.tga", "mods/Throwback/Interface/" + textureFolders[i] + "/1024/GameScreen/toolbar.tga", true);
@@ -248,7 +248,7 @@ public class StartButtonScript: MonoBehaviour
             }
             else if (overMindScript.ResWidth < 1920)
             {
-                for (int i = 0; i < 3; i++)
+                for (int i = 0; i < textureFolders.Length; i++)
                 {
                     File.Copy("mods/Throwback/Interface/" + textureFolders[i] + "/1680/Panel1.tga", "mods/Throwback/Interface/" + textureFolders[i] + "/1024/GameScreen/Panel1.tga", true);
                     File.Copy("mods/Throwback/Interface/" + textureFolders[i] + "/1680/toolbar.tga", "mods/Throwback/Interface/" + textureFolders[i] + "/1024/GameScreen/toolbar.tga", true);
@@ -258,7 +258,7 @@ public class StartButtonScript: MonoBehaviour
             }
             else
             {
-                for (int i = 0; i < 3; i++)
+                for (int i = 0; i < textureFolders.Length; i++)
                 {
                     File.Copy("mods/Throwback/Interface/" + textureFolders[i] + "/1920/Panel1.tga", "mods/Throwback/Interface/" + textureFolders[i] + "/1024/GameScreen/Panel1.tga", true);
                     File.Copy("mods/Throwback/Interface/" + textureFolders[i] + "/1920/toolbar.tga", "mods/Throwback/Interface/" + textureFolders[i] + "/1024/GameScreen/toolbar.tga", true);
@@ -273,7 +273,7 @@ public class StartButtonScript: MonoBehaviour
             // Without a custom resolution, the copied overrides are removed, so images left by an
             // earlier custom-resolution launch do not stay in place. File.Delete does not throw
             // when the file is already absent.
-            for (int i = 0; i < 3; i++)
+            for (int i = 0; i < textureFolders.Length; i++)
             {
                 File.Delete("mods/Throwback/Interface/" + textureFolders[i] + "/1024/GameScreen/1024FacePanel.tga");
                 File.Delete("mods/Throwback/Interface/" + textureFolders[i] + "/1024/GameScreen/FacePanel.tga");
