@@ -9,9 +9,9 @@ public static class Example
     // The scene's objects, under the names that the launcher finds; returns the Start button.
     public static GameObject BuildScene()
     {
-        GameObject data = new GameObject("OverMind");
-        OverMind overMind = data.AddComponent<OverMind>();
-        data.AddComponent<Startup>();
+        GameObject overMindObject = new GameObject("OverMind");
+        OverMind overMind = overMindObject.AddComponent<OverMind>();
+        overMindObject.AddComponent<Startup>();
         new GameObject("spr_Download").AddComponent<DownloadScript>();
 
         string[] skins = { "tb", "am", "ru", "ow", "ar" };
