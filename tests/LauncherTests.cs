@@ -93,15 +93,15 @@ public class LauncherTests : IDisposable
     public void EachSkinShowsItsNormalHoverAndPressedSprites()
     {
         string[] skins = { "tb", "am", "ru", "ow", "ar" };
-        for (int s = 0; s < skins.Length; s++)
+        foreach (string skin in skins)
         {
-            overMind.SkinSetting = skins[s];
+            overMind.SkinSetting = skin;
             button.SendMessage("OnMouseEnter");
-            Assert.Equal(skins[s] + "_hover", Shown.name);
+            Assert.Equal(skin + "_hover", Shown.name);
             button.SendMessage("OnMouseDown");
-            Assert.Equal(skins[s] + "_pressed", Shown.name);
+            Assert.Equal(skin + "_pressed", Shown.name);
             button.SendMessage("OnMouseExit");
-            Assert.Equal(skins[s] + "_normal", Shown.name);
+            Assert.Equal(skin + "_normal", Shown.name);
         }
         overMind.SkinSetting = "xx";
         foreach (string message in new[] { "OnMouseEnter", "OnMouseDown", "OnMouseExit", "SpriteUpdate" })
